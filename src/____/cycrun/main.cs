@@ -133,7 +133,14 @@ namespace stopftp
        if (cmd_op == "-list"){
 		  prcs = Process.GetProcesses();
 		  foreach (Process p in prcs){
+		   try
+		   {
 			Console.WriteLine(" PID=" + p.Id + " PName=" + p.ProcessName + " StartTime=" + p.StartTime + " CPUTime=" + p.TotalProcessorTime);
+		   }
+		   catch (SystemException e)
+		   {
+			Console.WriteLine(e.Message);
+		   }
 		  }
 		  result = 0;
 	  }
